@@ -46,7 +46,7 @@ namespace VCLib.Smev
         {
             Message message = (Message)senderProvidedResponseData;
             if (string.IsNullOrEmpty(message.ReplyTo))
-                throw new ArgumentException("Не указан ReplyTo: ответ не на что направить");
+                throw new ArgumentException("Не указан ReplyTo: неизвестно, кому направить ответ");
             message.Files = attachmentContentList;
             error = null;
             return Put(message, "responses", "RESPONSE", "responseIsQueued");
