@@ -1,5 +1,7 @@
+using System.Collections.Concurrent;
 using System.Xml;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Extensions.Options;
 using Smev.Server;
@@ -38,27 +40,59 @@ public class ServerTests
         });
         Assert.Contains($"Получен запрос \"{messageId}\" типа \"REQUEST\": \"<InputData", log);
         Assert.Contains("<Snils>1</Snils>", log);
-        Assert.Empty(Directory.GetFiles(Store, "*", SearchOption.AllDirectories));
+        Assert.False(InStore(messageId));
     }
 
     [Fact]
     public async Task AppService_StopAsync_EndsTheCycle()
     {
-        new ServiceCollection().UseSmevServer();
-        IOptionsMonitor<Configuration> options = new ServiceCollection()
-            .Configure<Configuration>(c => (c.Version, c.MessageType, c.NamespaceURI, c.Interval) = ("3.1.2", "StopCheck", "urn:stop", 1))
-            .BuildServiceProvider().GetRequiredService<IOptionsMonitor<Configuration>>();
-        AppService service = new(NullLogger<AppService>.Instance, options);
+        AppService service = new(NullLogger<AppService>.Instance, Options("3.1.2"));
         await service.StartAsync(CancellationToken.None);
 
-        Send("<StopCheck xmlns=\"urn:stop\"/>");
-        await Eventually(() => Task.FromResult(Directory.GetFiles(Store, "*", SearchOption.AllDirectories).Length == 0 ? 0 : throw new Exception()));
+        string received = Send("<StopCheck xmlns=\"urn:stop\"/>");
+        await Eventually(() => Task.FromResult(InStore(received) ? throw new Exception() : 0));
 
         await service.StopAsync(CancellationToken.None);
-        Send("<StopCheck xmlns=\"urn:stop\"/>");
+        string left = Send("<StopCheck xmlns=\"urn:stop\"/>");
         await Task.Delay(3000);
-        Assert.Single(Directory.GetFiles(Path.Combine(Store, "requests")));
+        Assert.True(InStore(left));
     }
+
+    [Fact]
+    public async Task AppService_LogsAFailedCallAndGoesOn()
+    {
+        ErrorLogger logger = new();
+        AppService service = new(logger, Options("2.0"));
+        await service.StartAsync(CancellationToken.None);
+        await Eventually(() => Task.FromResult(logger.Errors.Count >= 2 ? 0 : throw new Exception()));
+        await service.StopAsync(CancellationToken.None);
+        Assert.Contains("2.0", logger.Errors.First());
+    }
+
+    private static IOptionsMonitor<Configuration> Options(string version)
+    {
+        new ServiceCollection().UseSmevServer();
+        return new ServiceCollection()
+            .Configure<Configuration>(c => (c.Version, c.MessageType, c.NamespaceURI, c.Interval) = (version, "StopCheck", "urn:stop", 1))
+            .BuildServiceProvider().GetRequiredService<IOptionsMonitor<Configuration>>();
+    }
+
+    private class ErrorLogger : ILogger<AppService>
+    {
+        public readonly ConcurrentQueue<string> Errors = new();
+
+        public IDisposable BeginScope<TState>(TState state) where TState : notnull => null;
+
+        public bool IsEnabled(LogLevel logLevel) => true;
+
+        public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception exception, Func<TState, Exception, string> formatter)
+        {
+            if (logLevel == LogLevel.Error)
+                Errors.Enqueue(formatter(state, exception));
+        }
+    }
+
+    private static bool InStore(string messageId) => Directory.GetFiles(Store, "*", SearchOption.AllDirectories).Any(f => f.Contains(messageId));
 
     private static string Send(string xml)
     {
