@@ -9,23 +9,23 @@ namespace Slots
 {
     public static class SlotHolder032
     {
-        private static string storeFolder;
+        private static string folderSetting;
 
         internal static string StoreFolder { get; private set; }
 
         public static void Initialize()
         {
-            storeFolder = Environment.GetEnvironmentVariable("SMEV_STORE");
-            if (string.IsNullOrEmpty(storeFolder))
-                storeFolder = Path.Combine(Path.GetTempPath(), "smev-store");
+            folderSetting = Environment.GetEnvironmentVariable("SMEV_STORE");
+            if (string.IsNullOrEmpty(folderSetting))
+                folderSetting = Path.Combine(Path.GetTempPath(), "smev-store");
             StoreFolder = null;
         }
 
         public static void Configure()
         {
             foreach (string box in VCLib.Smev.MessageStore.Boxes)
-                Directory.CreateDirectory(Path.Combine(storeFolder, box));
-            StoreFolder = storeFolder;
+                Directory.CreateDirectory(Path.Combine(folderSetting, box));
+            StoreFolder = folderSetting;
         }
     }
 }
