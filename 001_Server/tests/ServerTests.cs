@@ -41,6 +41,8 @@ public class ServerTests
         Assert.Contains($"Получен запрос \"{messageId}\" типа \"REQUEST\": \"<InputData", log);
         Assert.Contains("<Snils>1</Snils>", log);
         Assert.False(InStore(messageId));
+        string thisRun = log[log.LastIndexOf("Для логирования используются настройки по-умолчанию.")..];
+        Assert.Single(thisRun.Split("AppService\" запущен").Skip(1));
     }
 
     [Fact]
@@ -67,6 +69,15 @@ public class ServerTests
         await Eventually(() => Task.FromResult(logger.Errors.Count >= 2 ? 0 : throw new Exception()));
         await service.StopAsync(CancellationToken.None);
         Assert.Contains("2.0", logger.Errors.First());
+    }
+
+    [Fact]
+    public async Task AppService_StartFailure_ReachesTheHost()
+    {
+        Environment.SetEnvironmentVariable("NOTIFY_SOCKET", Path.Combine(Store, "no-such-socket"));
+        using AppService service = new(NullLogger<AppService>.Instance, Options("3.1.2"));
+        Environment.SetEnvironmentVariable("NOTIFY_SOCKET", null);
+        await Assert.ThrowsAnyAsync<Exception>(() => service.StartAsync(CancellationToken.None));
     }
 
     private static IOptionsMonitor<Configuration> Options(string version)

@@ -42,6 +42,7 @@ public class AppService : IHostedService, IDisposable
         catch (Exception ex)
         {
             _logger.LogError($"{ex}");
+            throw;
         }
     }
 

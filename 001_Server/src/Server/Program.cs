@@ -53,7 +53,6 @@ public class Program
 
                 // Здесь необходимо установить новые настройки для сервиса (ВАЖНО)
                 services.Configure<Configuration>(hostContext.Configuration.GetSection("Configuration"));
-                services.AddSingleton<IHostedService, AppService>();
 
                 // Внедряем другие настройки
                 services.Configure<Configuration>(hostContext.Configuration.GetSection("Configuration:GetRequest"));
