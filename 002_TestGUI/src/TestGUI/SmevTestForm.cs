@@ -65,7 +65,7 @@ namespace SmevTestGui
             InitializeComponent();
         }
 
-        private void button2_Click(Object sender, EventArgs e)    //Кнопка Отправить запрос
+        private void GR_DObutton_Click(Object sender, EventArgs e)    //Кнопка Отправить запрос
         {
             VCLib.Smev.SmevClient clientWrapper = new VCLib.Smev.SmevClient(versionComboBox.Text);
 			
@@ -172,13 +172,13 @@ namespace SmevTestGui
             return fullPath;
         }
 
-        private void Form1_Load(Object sender, EventArgs e)
+        private void SmevTestForm_Load(Object sender, EventArgs e)
         {
             Slots.SlotHolder032.Initialize();
             Slots.SlotHolder032.Configure();
         }
 
-        private void button3_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос Подтвердить получение ACK
+        private void GR_ACKbutton_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос Подтвердить получение ACK
         { 
                     VCLib.Smev.SmevClient clientWrapper = new VCLib.Smev.SmevClient(versionComboBox.Text);
 			
@@ -216,7 +216,7 @@ namespace SmevTestGui
             }
         }
 
-        private void button5_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос SR_button.SendRequest
+        private void SR_button_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос SR_button.SendRequest
         {
             VCLib.Smev.SmevClient clientWrapper = new VCLib.Smev.SmevClient(versionComboBox.Text);
             XmlElement error = null;
@@ -271,7 +271,7 @@ namespace SmevTestGui
             }
         }
 
-        private void button4_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос Получить сообщение GetResponse
+        private void GA_Sendbutton_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос Получить сообщение GetResponse
         { 
                     VCLib.Smev.SmevClient clientWrapper = new VCLib.Smev.SmevClient(versionComboBox.Text);
 			
@@ -332,7 +332,7 @@ namespace SmevTestGui
             }
         }
 
-        private void button6_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос Подтвердить получение GA_Ackbutton.GetResponseAck
+        private void GA_Ackbutton_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос Подтвердить получение GA_Ackbutton.GetResponseAck
         {
                             VCLib.Smev.SmevClient clientWrapper = new VCLib.Smev.SmevClient(versionComboBox.Text);
 			
@@ -536,7 +536,7 @@ namespace SmevTestGui
             this.GR_DObutton.TabIndex = 0;
             this.GR_DObutton.Text = "GetRequest";
             this.GR_DObutton.UseVisualStyleBackColor = true;
-            this.GR_DObutton.Click += new System.EventHandler(this.button2_Click);
+            this.GR_DObutton.Click += new System.EventHandler(this.GR_DObutton_Click);
 
             this.GR_RootElementtextBox.Location = new System.Drawing.Point(133, 9);
             this.GR_RootElementtextBox.Name = "GR_RootElementtextBox";
@@ -588,7 +588,7 @@ namespace SmevTestGui
             this.GR_ACKbutton.TabIndex = 7;
             this.GR_ACKbutton.Text = "Ack";
             this.GR_ACKbutton.UseVisualStyleBackColor = true;
-            this.GR_ACKbutton.Click += new System.EventHandler(this.button3_Click);
+            this.GR_ACKbutton.Click += new System.EventHandler(this.GR_ACKbutton_Click);
 
             this.label4.AutoSize = true;
             this.label4.Location = new System.Drawing.Point(6, 166);
@@ -681,7 +681,7 @@ namespace SmevTestGui
             this.SR_button.TabIndex = 10;
             this.SR_button.Text = "SendRequest";
             this.SR_button.UseVisualStyleBackColor = true;
-            this.SR_button.Click += new System.EventHandler(this.button5_Click);
+            this.SR_button.Click += new System.EventHandler(this.SR_button_Click);
 
             this.label8.AutoSize = true;
             this.label8.Location = new System.Drawing.Point(13, 294);
@@ -797,7 +797,7 @@ namespace SmevTestGui
             this.GA_Ackbutton.TabIndex = 17;
             this.GA_Ackbutton.Text = "Ack";
             this.GA_Ackbutton.UseVisualStyleBackColor = true;
-            this.GA_Ackbutton.Click += new System.EventHandler(this.button6_Click);
+            this.GA_Ackbutton.Click += new System.EventHandler(this.GA_Ackbutton_Click);
 
             this.GA_Sendbutton.Location = new System.Drawing.Point(25, 131);
             this.GA_Sendbutton.Name = "GA_Sendbutton";
@@ -805,7 +805,7 @@ namespace SmevTestGui
             this.GA_Sendbutton.TabIndex = 10;
             this.GA_Sendbutton.Text = "GetResponse";
             this.GA_Sendbutton.UseVisualStyleBackColor = true;
-            this.GA_Sendbutton.Click += new System.EventHandler(this.button4_Click);
+            this.GA_Sendbutton.Click += new System.EventHandler(this.GA_Sendbutton_Click);
 
             this.label10.AutoSize = true;
             this.label10.Location = new System.Drawing.Point(17, 56);
@@ -928,10 +928,10 @@ namespace SmevTestGui
             this.Controls.Add(this.tabControl1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
-            this.Name = "Form1";
+            this.Name = "SmevTestForm";
             this.ShowIcon = false;
             this.Text = "TestGUI SMEV ";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.SmevTestForm_Load);
             this.tabControl1.ResumeLayout(false);
             this.tabPage2.ResumeLayout(false);
             this.tabPage2.PerformLayout();
