@@ -299,14 +299,14 @@ namespace SmevTestGui
                     string result = response.getResponse()?.getSenderProvidedResponseData()?.getMessagePrimaryContent()?.OuterXml;
                     if (result != null)
                     {
-                        GA_MessagerichTextBox.Text += "XML:\n" + response.getResponse().getSenderProvidedResponseData().getMessagePrimaryContent().OuterXml;
+                        GA_MessagerichTextBox.Text += "XML:\n" + result;
                     }
                     else
                     {
                         var rejectCode = response.getResponse()?.getSenderProvidedResponseData()?.getRequestRejected()?.rejectCode;
                         if (rejectCode != null)
                         {
-                            GA_MessagerichTextBox.Text += $"{response.getResponse().getSenderProvidedResponseData().getRequestRejected().rejectCode}: {response.getResponse().getSenderProvidedResponseData().getRequestRejected().reason}";
+                            GA_MessagerichTextBox.Text += $"{rejectCode}: {response.getResponse().getSenderProvidedResponseData().getRequestRejected().reason}";
                         }
                         else
                         {
