@@ -216,7 +216,7 @@ namespace SmevTestGui
             }
         }
 
-        private void SR_button_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос SR_button.SendRequest
+        private void SR_button_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос SendRequest
         {
             VCLib.Smev.SmevClient clientWrapper = new VCLib.Smev.SmevClient(versionComboBox.Text);
             XmlElement error = null;
@@ -332,7 +332,7 @@ namespace SmevTestGui
             }
         }
 
-        private void GA_Ackbutton_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос Подтвердить получение GA_Ackbutton.GetResponseAck
+        private void GA_Ackbutton_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос Подтвердить получение GetResponseAck
         {
                             VCLib.Smev.SmevClient clientWrapper = new VCLib.Smev.SmevClient(versionComboBox.Text);
 			
@@ -369,7 +369,7 @@ namespace SmevTestGui
             }
         }
 
-        private void SA_Sendbutton_Click(Object sender, EventArgs e) //Кнопка Отправить запрос SA_Sendbutton.SendResponse
+        private void SA_Sendbutton_Click(Object sender, EventArgs e) //Кнопка Отправить запрос SendResponse
         {             
             VCLib.Smev.SmevClient clientWrapper = new VCLib.Smev.SmevClient(versionComboBox.Text);
             XmlElement error = null;            
@@ -415,7 +415,7 @@ namespace SmevTestGui
             }
         }
 
-        private void SAR_button_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос SAR_button.SendReject
+        private void SAR_button_Click(Object sender, EventArgs e)   //Кнопка Отправить запрос SendReject
         { 
                     VCLib.Smev.SmevClient clientWrapper = new VCLib.Smev.SmevClient(versionComboBox.Text);
 			XmlElement error = null;
